@@ -94,8 +94,8 @@ namespace PassiveControllerData
                                set { lock (mbMutex) { Properties.Settings.Default.Parity = value; Properties.Settings.Default.Save(); } } }
         private readonly object mbMutex = new object();
         
-        private string paramTables = System.Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\EVDARIA\\PQ Connect\\Parameter Tables\\";
-        private string currentTable = "Default\\";
+        private string paramTables = System.Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/EVDARIA/PQ Connect/Parameter Tables/";
+        private string currentTable = "Default/";
 
         public PCData()
         {
@@ -150,7 +150,7 @@ namespace PassiveControllerData
             ILoadCSpectrum = new int[spectrumChannelSize];
 
             refreshState = RefreshState.WAVEFORM;
-            activeWaveform = WaveformTypes.VOLTAGE_LINE;
+            activeWaveform = WaveformTypes.LineVoltage;
 
             waveformRefereshList = new ConcurrentQueue<TraceChannels>();
             spectrumRefereshList = new ConcurrentQueue<SpectrumChannels>();
@@ -179,7 +179,7 @@ namespace PassiveControllerData
             // If the folder is there, but the default ParameterTable was deleted, trigger reset
             // there will always be a default directory and parameter table in the folder, each revision version as well.
             // (that will get checked in the constructor if we ever try to use them)
-            if (!File.Exists(paramTables + "Default\\ParameterTable.xml"))
+            if (!File.Exists(paramTables + "Default/ParameterTable.xml"))
                 resetRequired = true;
 
             return resetRequired;
@@ -252,7 +252,7 @@ namespace PassiveControllerData
 
         private void UpdateWaveforms()
         {
-            if (activeWaveform == WaveformTypes.VOLTAGE_LINE)
+            if (activeWaveform == WaveformTypes.LineVoltage)
             {
                 if (waveformRefereshList.Count == 0 && spectrumRefereshList.Count == 0)
                 {
@@ -273,7 +273,7 @@ namespace PassiveControllerData
                     
                 }
             }
-            else if (activeWaveform == WaveformTypes.CURRENT_LINE)
+            else if (activeWaveform == WaveformTypes.LineCurrent)
             {
                 if(spectrumRefereshList.Count == 0)
                 {
@@ -297,7 +297,7 @@ namespace PassiveControllerData
                 }
                 
             }
-            else if (activeWaveform == WaveformTypes.VOLTAGE_LOAD)
+            else if (activeWaveform == WaveformTypes.LoadVoltage)
             {
                 if(spectrumRefereshList.Count == 0)
                 {
@@ -320,7 +320,7 @@ namespace PassiveControllerData
                 }
                 
             }
-            else if (activeWaveform == WaveformTypes.CURRENT_LOAD && spectrumRefereshList.Count == 0)
+            else if (activeWaveform == WaveformTypes.LoadCurrent && spectrumRefereshList.Count == 0)
             {
                 if (waveformRefereshList.Count == 0)
                 {
@@ -615,7 +615,7 @@ namespace PassiveControllerData
                 string[] modelName = ((Models)newTable).ToString().Split('_');
                 if (modelName.Length == 3)
                 {
-                    string loadTable = paramTables + revision + "\\" + modelName[0] + "\\" + modelName[2] + modelName[1] + "\\";
+                    string loadTable = paramTables + revision + "/" + modelName[0] + "/" + modelName[2] + modelName[1] + "/";
 
                     if (Directory.Exists(loadTable))
                     {

@@ -53,7 +53,7 @@ namespace PassiveControllerLogic
         {
             this.data = data;
             doLocalFFT = true;
-            activeWaveform = WaveformTypes.ExtACV600;
+            activeWaveform = WaveformTypes.LineVoltage;
             Time = new List<double>();
             PHALineCurrent = new List<double>();
             PHBLineCurrent = new List<double>();
@@ -76,7 +76,7 @@ namespace PassiveControllerLogic
 
         public bool StartupCheck()
         {
-            return false;
+            return data.StartupCheck();
         }
 
         private bool doFFT(List<double> signal, List<double> spectrumResult)
@@ -310,24 +310,24 @@ namespace PassiveControllerLogic
             {
                 switch (category)
                 {
-                    case DataCategory.RevNo:
+                    case DataCategory.SOFTWARE:
                         {
                             var revBytes = BitConverter.GetBytes(data.getRevision());
                             return revBytes[0] != 0x00 && revBytes[1] != 0x00 ? Encoding.ASCII.GetString(revBytes).Replace("\0", "") : "";
                         }
-                    case DataCategory.Server:
+                    case DataCategory.LOCK:
                         {
                             if (value == 1) return "Yes";
                             else if (value == 0) return "No";
                             return "";
                         }
-                    case DataCategory.Waveform:
+                    case DataCategory.ROTATION:
                         {
                             if (value == 1) return "ABC";
                             else if (value == 2) return "ACB";
                             return "undef";
                         }
-                    case DataCategory.Power:
+                    case DataCategory.POWER_FACTOR:
                         {
                             string format = "F" + (int)Math.Log10((int)category);
                             string suffix = "";
@@ -365,7 +365,7 @@ namespace PassiveControllerLogic
         {
             try
             {
-                if (category == DataCategory.Frequency) return value * 10;
+                if (category == DataCategory.FREQUENCY) return value * 10;
                 return value / (int)category;
             }
             catch (Exception error)

@@ -415,4 +415,57 @@ namespace PassiveControllerEntites
         CALIBRATE_CHECK,
         NUM,
     }
+
+    // trace channels as read from the device: each UiTraceChannelMap channel in two blocks of 96 registers
+    public enum TraceChannels
+    {
+        TRACE_CHANNEL_V_LINE_AB_1 = 0,
+        TRACE_CHANNEL_V_LINE_AB_2 = 1,
+        TRACE_CHANNEL_V_LINE_BC_1 = 2,
+        TRACE_CHANNEL_V_LINE_BC_2 = 3,
+        TRACE_CHANNEL_V_LINE_CA_1 = 4,
+        TRACE_CHANNEL_V_LINE_CA_2 = 5,
+        TRACE_CHANNEL_I_LINE_A_1 = 6,
+        TRACE_CHANNEL_I_LINE_A_2 = 7,
+        TRACE_CHANNEL_I_LINE_B_1 = 8,
+        TRACE_CHANNEL_I_LINE_B_2 = 9,
+        TRACE_CHANNEL_I_LINE_C_1 = 10,
+        TRACE_CHANNEL_I_LINE_C_2 = 11,
+        TRACE_CHANNEL_V_LOAD_AB_1 = 12,
+        TRACE_CHANNEL_V_LOAD_AB_2 = 13,
+        TRACE_CHANNEL_V_LOAD_BC_1 = 14,
+        TRACE_CHANNEL_V_LOAD_BC_2 = 15,
+        TRACE_CHANNEL_V_LOAD_CA_1 = 16,
+        TRACE_CHANNEL_V_LOAD_CA_2 = 17,
+        TRACE_CHANNEL_I_LOAD_A_1 = 18,
+        TRACE_CHANNEL_I_LOAD_A_2 = 19,
+        TRACE_CHANNEL_I_LOAD_B_1 = 20,
+        TRACE_CHANNEL_I_LOAD_B_2 = 21,
+        TRACE_CHANNEL_I_LOAD_C_1 = 22,
+        TRACE_CHANNEL_I_LOAD_C_2 = 23,
+    }
+
+    // spectrum channels, 50 registers each from register 2304
+    public enum SpectrumChannels
+    {
+        FFT_CHANNEL_V_LINE_AB = 0,
+        FFT_CHANNEL_V_LINE_BC = 1,
+        FFT_CHANNEL_V_LINE_CA = 2,
+        FFT_CHANNEL_I_LINE_A = 3,
+        FFT_CHANNEL_I_LINE_B = 4,
+        FFT_CHANNEL_I_LINE_C = 5,
+        FFT_CHANNEL_V_LOAD_AB = 6,
+        FFT_CHANNEL_V_LOAD_BC = 7,
+        FFT_CHANNEL_V_LOAD_CA = 8,
+        FFT_CHANNEL_I_LOAD_A = 9,
+        FFT_CHANNEL_I_LOAD_B = 10,
+        FFT_CHANNEL_I_LOAD_C = 11,
+    }
+
+    public enum FunctionCodes
+    {
+        READ_HOLDING_REGS = 3,
+        READ_ANALOG_INPUT = 4,
+        WRITE_HOLDING_REGS = 6,
+    }
 }

@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace PassiveControllerInterface
+{
+    public class Enter_Password : Form
+    {
+    }
+}
