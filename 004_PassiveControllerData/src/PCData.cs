@@ -15,7 +15,7 @@ namespace PassiveControllerData
         private enum ModbusUpdateState { writeaddress, writebaud, writeparity, setupdate, restartcoms, handshakesend, handshakereceive }
 
         private const int serialPortReadTimeoutTimeMilliseconds = 100;
-        private const int serialResponseWatchdogCountMax = 5;
+        private const int serialResponseWatchdogCountMax = 50;
         private const int dataRefreshTimerPeriod = 10;
         private const int traceChannelSize = 192; // data points per channel from DPC2
         private const int spectrumChannelSize = 50;

@@ -416,6 +416,7 @@ namespace PassiveControllerLogic
         };
         public void doModbusSettingsUpdateRoutine(int slaveAddress, int baud, Parity parity)
         {
+            data.doModbusSettingsUpdateRoutine(slaveAddress, baud, parity);
         }
         public bool SaveParameters()
         {
