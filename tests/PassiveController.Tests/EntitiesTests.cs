@@ -37,9 +37,19 @@ public class ArbitraryParametersTests
 
         Assert.False(parameters.writeParam(12, 1));
         Assert.True(parameters.writeParam(500, 7));
-        Assert.True(parameters.writeParam(500, 8)); // already queued: the queued value stands
-        Assert.Equal(7, parameters.SPWriteVals[500]);
+        Assert.True(parameters.writeParam(500, 8)); // already queued: the newer value is written
+        Assert.Equal(8, parameters.SPWriteVals[500]);
         Assert.Single(parameters.ParamsToWrite);
+    }
+
+    [Fact]
+    public void RereadFollowsTheChangedFile()
+    {
+        var parameters = FromFile();
+        File.WriteAllLines(parameters.location, new[] { "\"12\",\"DSP_SW_REV\"", "\"501\",\"SYS_AUTO_FAULT_RESET\"" });
+        parameters.RereadParams();
+        Assert.Equal("DSP_SW_REV", parameters.Feedbacks.Single().Value);
+        Assert.Equal(501, parameters.Setpoints.Single().Key);
     }
 }
 
@@ -62,6 +72,15 @@ public class GateAndWatchdogTests
         Assert.True(gate.Unlock());
         Assert.False(gate.Unlock());
         Assert.True(gate.Enter());
+
+        // two threads wait to lock the same occupied gate: only one of them gets it
+        var results = new bool[2];
+        var lockers = new[] { new Thread(() => results[0] = gate.Lock()), new Thread(() => results[1] = gate.Lock()) };
+        foreach (var locker in lockers) locker.Start();
+        Thread.Sleep(200);
+        Assert.True(gate.Exit());
+        foreach (var locker in lockers) Assert.True(locker.Join(2000));
+        Assert.Single(results, true);
     }
 
     [Fact]

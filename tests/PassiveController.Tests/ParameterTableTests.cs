@@ -26,6 +26,8 @@ public class ConcurrentParameterTableTests
         Assert.Equal(DefaultTable + "ParameterTable.xml", table.CurrentTable);
         Assert.Equal(Enum.GetValues(typeof(UiParameterMap)).Cast<int>().Distinct().Count(), table.Length);
         Assert.Equal("PARAM_KEY", table[536].Description);
+        Assert.Equal("SYS_INT_HB", table[(int)UiParameterMap.SYS_INT_HB].Description);
+        Assert.Equal("SYS_USAGE_AVG", table[(int)UiParameterMap.SYS_USAGE_AVG].Description);
         Assert.True(table[536].IsWritable);
         Assert.False(table[258].IsWritable);
         Assert.Equal(0, table[536].Default);

@@ -36,6 +36,8 @@ namespace PassiveControllerEntites
             List<string> names = new List<string>();
             List<int> addresses = new List<int>();
             ParamVals = new ConcurrentDictionary<int, int>();
+            Setpoints = new ConcurrentDictionary<int, string>();
+            Feedbacks = new ConcurrentDictionary<int, string>();
             try
             {
                 foreach (var line in File.ReadAllLines(location))
@@ -86,9 +88,9 @@ namespace PassiveControllerEntites
         {
             if (!Setpoints.Keys.Contains(address))
                 return false;
+            SPWriteVals.AddOrUpdate(address, value, (k, v) => v = value);
             if(!ParamsToWrite.Contains(address))
             {
-                SPWriteVals.AddOrUpdate(address, value, (k, v) => v = value);
                 ParamsToWrite.Enqueue(address);
             }
             return true;

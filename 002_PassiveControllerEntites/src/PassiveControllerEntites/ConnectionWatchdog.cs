@@ -62,9 +62,12 @@ namespace PassiveControllerEntites
 
         public void Refresh()
         {
-            IsConnected = true;
-            IsConnectionExpired = false;
-            lastCheck = DateTime.Now;
+            lock (lastCheckLock) // the background check sees the flags and the timestamp change together
+            {
+                IsConnected = true;
+                IsConnectionExpired = false;
+                lastCheck = DateTime.Now;
+            }
         }
 
         private System.DateTime _lastCheck;
@@ -90,10 +93,13 @@ namespace PassiveControllerEntites
             while (!flagTerminationPending)
             {
                 Thread.Sleep(100);
-                if (DateTime.Now.Subtract(_lastCheck).TotalMilliseconds > 700)
-                    IsConnected = false;
-                if (DateTime.Now.Subtract(_lastCheck).TotalMilliseconds > 3000)
-                    IsConnectionExpired = true;
+                lock (lastCheckLock)
+                {
+                    if (DateTime.Now.Subtract(_lastCheck).TotalMilliseconds > 700)
+                        IsConnected = false;
+                    if (DateTime.Now.Subtract(_lastCheck).TotalMilliseconds > 3000)
+                        IsConnectionExpired = true;
+                }
             }
             flagTerminationPending = false;
         }

@@ -65,6 +65,8 @@ namespace PassiveControllerEntites
                 if (isLocked)
                     return false;
                 while (occupantCount > 0) { Monitor.Wait(mutex); } // wait for occupants to leave
+                if (isLocked)
+                    return false; // another thread locked the gate while this one waited
                 isLocked = true;
                 return true;
             }

@@ -156,14 +156,14 @@ namespace PassiveControllerEntites
 
         SYS_NULL_STAT                         = 0x12C, // Feedback
         SYS_NULL_TMR                          = 0x12D, // Feedback
-        SYS_INT_HB                            = 0x12D,
+        SYS_INT_HB                            = 0x12E,
         SYS_BG_HB                             = 0x12F, // Feedback
         SYS_MAG_CAL_STATUS                    = 0x130, // Feedback
         PARAM_STATE                           = 0x131, // Feedback
 
         SYS_USAGE_MIN                         = 0x190, // Feedback
         SYS_USAGE_MAX                         = 0x191, // Feedback
-        SYS_USAGE_AVG                         = 0x191, // Feedback
+        SYS_USAGE_AVG                         = 0x192, // Feedback
         SYS_PEEK_0                            = 0x193, // Feedback
         SYS_PEEK_1                            = 0x194, // Feedback
         SYS_PEEK_2                            = 0x195, // Feedback
