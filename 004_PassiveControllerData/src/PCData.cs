@@ -31,7 +31,7 @@ namespace PassiveControllerData
         private string portSelected;
         private SerialPort port;
 
-        private bool isWaitingForResponse;
+        private volatile bool isWaitingForResponse;
 
         private Packet activePacket;
         private Packet receivedPacket;
@@ -186,9 +186,9 @@ namespace PassiveControllerData
         }
         private void OnDataRefreshTick(Object source, System.Timers.ElapsedEventArgs e)
         {
-            manageComPort();
             if (backgroundLoopGate.Enter())
             {
+                manageComPort(); // inside the gate, so that it never restarts the port under a routine that holds the gate
                 // if the port is not open, then leave the loop, we'll need to reopen the port.
                 if (port == null || !port.IsOpen)
                 {
@@ -610,7 +610,9 @@ namespace PassiveControllerData
             
             int newTable; 
 
-            if (Int32.TryParse(model,out newTable) && !currentTable.Equals(revision+model))
+            if (!Int32.TryParse(model, out newTable))
+                return false;
+            if (!currentTable.Equals(revision+model))
             {
                 string[] modelName = ((Models)newTable).ToString().Split('_');
                 if (modelName.Length == 3)
@@ -626,7 +628,7 @@ namespace PassiveControllerData
                     else
                         return false;
                 }
-                    
+                return false; // no table name for this model
             }
 
             return true;
@@ -646,7 +648,9 @@ namespace PassiveControllerData
             if (!backgroundLoopGate.IsLocked) //if the background thread isn't locked, then lock it so we can write a command
             {
                 backgroundLoopGate.Lock();
-                while (isWaitingForResponse) ; //then wait for the pervious awaiting packet to be recieved
+                //then wait for the pervious awaiting packet to be recieved, as long as the response watchdog would wait for it
+                SpinWait.SpinUntil(() => !isWaitingForResponse, serialResponseWatchdogCountMax * dataRefreshTimerPeriod);
+                isWaitingForResponse = false;
             }
         }
 
@@ -701,7 +705,7 @@ namespace PassiveControllerData
                                 uState = ModbusUpdateState.handshakereceive;
                         }
                         ReleaseBackgroundProcess();
-                        return true;
+                        return uState == ModbusUpdateState.handshakereceive; // success once the handshake is sent
                     case (ModbusUpdateState.handshakereceive):
                         if (ParamTable[603].Value != 0)
                         {

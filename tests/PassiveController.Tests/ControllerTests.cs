@@ -109,6 +109,20 @@ public class PCDataSerialTests
         {
             c.Data.ReleaseBackgroundProcess();
         }
+
+        // a command that the device never answers (it has another ID) holds the suspension no longer than the watchdog would
+        c.Data.modbusSlaveID = 9;
+        try
+        {
+            Thread.Sleep(1000); // the background's requests go unanswered
+            Assert.True(System.Threading.Tasks.Task.Run(c.Data.SuspendBackgroundProcess).Wait(3000));
+            Assert.True(c.Data.ReadModbusSingle(701));
+        }
+        finally
+        {
+            c.Data.modbusSlaveID = 1;
+            c.Data.ReleaseBackgroundProcess();
+        }
     }
 
     [Fact]
