@@ -399,6 +399,7 @@ namespace PassiveControllerLogic
                 triggerCount++;
                 faultMulti /= 2;
             }
+            triggerCount = 17; // the single faults follow the 16 bits of the multi fault word
             while (faultSingle > 0)
             {
                 if (faultSingle % 2 == 1) result.Add(triggerCount);
@@ -470,7 +471,7 @@ namespace PassiveControllerLogic
                     if (connectionTimeout())
                         return false;
             }
-            if (level == 1)
+            else if (level == 1)
             {
                 data.ParamTable.EnqueueWriteParam(536, 7878);
                 LastStep = DateTime.Now;
@@ -502,7 +503,12 @@ namespace PassiveControllerLogic
             while (data.ParamTable[500].Value != 1)
                 if (connectionTimeout())
                     return false;
-            return data.ParamTable[258].Value == 2;
+            data.ParamTable.EnqueueReadParam(258, true);
+            LastStep = DateTime.Now;
+            while (data.ParamTable[258].Value != level)
+                if (connectionTimeout())
+                    return false;
+            return true;
         }
     }
 }

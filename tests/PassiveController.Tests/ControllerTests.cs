@@ -242,7 +242,11 @@ public class PCLogicSerialTests
         // .NET on Linux reads a serial byte in about a millisecond, so one round of trace traffic can outlast
         // UnlockParameterAccess's one-second waits: a step that times out is taken again by the next call
         foreach (int level in new[] { 1, 2, 0 })
-            Assert.True(Controller.Eventually(() => { c.Logic.UnlockParameterAccess(level); return c.Read(258) == level; }, 30000), "level " + level);
+        {
+            Assert.True(Controller.Eventually(() => c.Logic.UnlockParameterAccess(level), 30000), "level " + level);
+            Assert.Equal(level, c.Read(258));
+            Assert.Equal(1, c.Read(500)); // the command register is back to 1
+        }
     }
 
     [Fact]
@@ -252,6 +256,9 @@ public class PCLogicSerialTests
         c.Data.ParamTable.EnqueueWriteParam(203, unchecked((short)0x8000));
         Assert.True(Controller.Eventually(() => c.Data.ParamTable[202].Value == 5 && c.Data.ParamTable[203].Value == -0x8000));
         Assert.Equal(new[] { 16, 17, 19 }, c.Logic.GetErrorCodes());
+        c.Data.ParamTable.EnqueueWriteParam(203, 0x0001); // the single faults are numbered from 17 whatever multi faults are set
+        Assert.True(Controller.Eventually(() => c.Data.ParamTable[203].Value == 1));
+        Assert.Equal(new[] { 1, 17, 19 }, c.Logic.GetErrorCodes());
     }
 
     [Fact]
