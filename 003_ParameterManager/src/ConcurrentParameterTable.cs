@@ -37,7 +37,7 @@ namespace ParameterManager
         }
 
         public int Length { get => Parameters.Count; }
-        public int PendingReadCount { get => ParamsPendingRead.Count; }
+        public int PendingReadCount { get => ParamsPendingRead.Count(kv => kv.Value); }
 
         public ConcurrentParameterTable()
         {
@@ -65,6 +65,7 @@ namespace ParameterManager
             ParamsToReadFast = new ConcurrentQueue<int>();
             ParamsToWrite = new ConcurrentQueue<int>();
             ParamsPendingRead = new ConcurrentDictionary<int, bool>();
+            lookUpTable = new LookUpTable(); // stays empty if Rating.xml doesn't load
             RatingNames = new string[0];
 
             // Load a parameter file
@@ -212,6 +213,7 @@ namespace ParameterManager
                         // Every parameter should have a default value in the event that it is not present in the parameter set for a given rating
                         Parameters[key].Requested = Parameters[key].Default.Value;
                     }
+                    toWrite[key] = Parameters[key].Requested.Value;
                 }
                 return toWrite;
             }
@@ -316,7 +318,7 @@ namespace ParameterManager
         {
             foreach (int key in Parameters.Keys)
             {
-                if (Parameters[key].IsWritable && (Parameters[key].Requested != null) && (Parameters[key].Value != Parameters[key].Requested.Value))
+                if (Parameters[key].IsWritable && (Parameters[key].Requested != null) && (Parameters[key].Value != Parameters[key].Requested.Value) && !ParamsToWrite.Contains(key))
                 {
                     ParamsToWrite.Enqueue(key);
                 }
@@ -357,13 +359,14 @@ namespace ParameterManager
         }
 
         /// <summary>
-        /// Iterates all parameters tracked for pending reads. Increments their cycle count.
+        /// Iterates all parameters awaiting a response. Increments their cycle count.
         /// </summary>
         public void IncrementCycleCount()
         {
             foreach (int address in ParamsPendingRead.Keys)
             {
-                Parameters[address].CycleCount += 1;
+                if (ParamsPendingRead[address])
+                    Parameters[address].CycleCount += 1;
             }
         }
 

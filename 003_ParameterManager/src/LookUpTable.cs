@@ -88,6 +88,7 @@ namespace ParameterManager
             ratingTables.Clear();
             foreach (SerializableKVP<string, List<SerializableKVP<int, int>>> ratingKVP in tables)
             {
+                AddRating(ratingKVP.Key);
                 foreach (SerializableKVP<int, int> valueKVP in ratingKVP.Value)
                 {
                     AddParameter(ratingKVP.Key, valueKVP.Key, valueKVP.Value);

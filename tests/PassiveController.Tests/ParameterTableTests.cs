@@ -102,14 +102,19 @@ public class ConcurrentParameterTableTests
         other.LoadWriteValueSet("HGP 480V");
         Assert.Equal(7878, other[536].Requested);
         Assert.Equal(9, other[600].Requested);
+
+        var withoutRatings = new ConcurrentParameterTable(DefaultTable); // the Default table has no Rating.xml
+        withoutRatings.LoadWriteValueSet("HGP 480V");
+        Assert.Equal(0, withoutRatings[536].Requested);
     }
 
     [Fact]
     public void PendingReadsAndCycleCounts()
     {
         var table = new ConcurrentParameterTable(DefaultTable);
-        Assert.Equal(table.Length, table.PendingReadCount);
+        Assert.Equal(0, table.PendingReadCount);
         table.MarkParamPendingRead(12);
+        Assert.Equal(1, table.PendingReadCount);
         table.IncrementCycleCount();
         table.IncrementCycleCount();
         Assert.Equal(2, table[12].CycleCount);
