@@ -40,6 +40,7 @@ namespace Hex_Flash_Utility
         private SerialPort serialPort;
 
         private byte[] receivedData;
+        private readonly object stateLock = new object(); // the timeout check and the acknowledges change CommandState one at a time
 
         public void Terminate()
         {
@@ -116,9 +117,12 @@ namespace Hex_Flash_Utility
                 {
                     case COMMAND_STATE.AwaitingResponse:
                     {
-                        if(DateTime.Now.Subtract(stopwatch).TotalMilliseconds > 40)
+                        lock (stateLock)
                         {
-                            CommandState = COMMAND_STATE.Resend;
+                            if(CommandState == COMMAND_STATE.AwaitingResponse && DateTime.Now.Subtract(stopwatch).TotalMilliseconds > 40)
+                            {
+                                CommandState = COMMAND_STATE.Resend;
+                            }
                         }
 
                     } break;
@@ -216,6 +220,7 @@ namespace Hex_Flash_Utility
                 if (check == receivedChecksum)
                 {                  
                     if (InputBuffer[4] == (byte) RECORD_TYPE.REC_COMMAND) // command frame
+                    lock (stateLock)
                     {
                         switch((ACK_TYPE) InputBuffer[5])
                         {
