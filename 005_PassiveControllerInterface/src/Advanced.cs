@@ -249,7 +249,8 @@ namespace PassiveControllerInterface
             }
             catch (KeyNotFoundException ex)
             {
-                throw new ParamListsOutOfDateException("Unknowwn parameter in grid.", ex);
+                Console.WriteLine("Unknowwn parameter in grid. " + ex.Message + " Reloading grids.");
+                reloadParamTables();
             }
             catch (ParamListsOutOfDateException ex)
             {
@@ -347,7 +348,7 @@ namespace PassiveControllerInterface
                 }
             }
             // Delete the reconciled events and remaining unpinned params.
-            foreach (DataGridViewRow dgvr in dgvPinnedSP.Rows)
+            foreach (DataGridViewRow dgvr in dgvPinnedSP.Rows.Cast<DataGridViewRow>().ToList()) // a copy: rows are removed on the way
             {
                 var dgvAddress = (int)dgvr.Cells[1].Value;
                 if (bouncedEvents.Contains(dgvAddress))
@@ -359,7 +360,7 @@ namespace PassiveControllerInterface
                     dgvPinnedSP.Rows.RemoveAt(dgvr.Index);
                 }
             }
-            foreach (DataGridViewRow dgvr in dgvPinnedFB.Rows)
+            foreach (DataGridViewRow dgvr in dgvPinnedFB.Rows.Cast<DataGridViewRow>().ToList())
             {
                 var dgvAddress = (int)dgvr.Cells[1].Value;
                 if (bouncedEvents.Contains(dgvAddress))
@@ -419,6 +420,8 @@ namespace PassiveControllerInterface
                     if (!data.IsCommActive() || data.ParamTable[258].Value < 2)
                     {
                         this.Close();
+                        backgroundLoopGate.Exit();
+                        return;
                     }
 
                     tbxTableLocation.Text = data.ParamTable.CurrentTable;
