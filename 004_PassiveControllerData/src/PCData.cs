@@ -667,6 +667,7 @@ namespace PassiveControllerData
             int oldSlave = modbusSlaveID;
             int oldBaud = this.baud;
             Parity oldParity = this.parity;
+            ParamTable[603].Value = 0; // the device's confirmation of this update is still to come
 
             DateTime timerStart = DateTime.Now;
             while (true)

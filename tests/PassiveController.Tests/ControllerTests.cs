@@ -268,6 +268,10 @@ public class PCLogicSerialTests
         try
         {
             Assert.Equal(5, c.Data.modbusSlaveID);
+
+            c.Data.modbusSlaveID = 9; // an update that the device doesn't hear fails, whatever the last one left in 603
+            Assert.False(c.Data.doModbusSettingsUpdateRoutine(7, c.Data.baud, c.Data.parity));
+            c.Data.modbusSlaveID = 5;
             Assert.Equal(5, c.Read(600)); // the device answers on its new ID
         }
         finally
