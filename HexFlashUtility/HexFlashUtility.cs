@@ -10,22 +10,22 @@ namespace Hex_Flash_Utility
     {
         private static Dictionary<byte, byte> AsciiTable = new Dictionary<byte, byte>()
         {
-            {(byte) 0x30, 0x0},
-            {(byte) 0x31, 0x1},
-            {(byte) 0x32, 0x2},
-            {(byte) 0x33, 0x3},
-            {(byte) 0x34, 0x4},
-            {(byte) 0x35, 0x5},
-            {(byte) 0x36, 0x6},
-            {(byte) 0x37, 0x7},
-            {(byte) 0x38, 0x8},
-            {(byte) 0x39, 0x9},
-            {(byte) 0x41, 0xA},
-            {(byte) 0x42, 0xB},
-            {(byte) 0x43, 0xC},
-            {(byte) 0x44, 0xD},
-            {(byte) 0x45, 0xE},
-            {(byte) 0x46, 0xF}
+            {0x30, 0x0},
+            {0x31, 0x1},
+            {0x32, 0x2},
+            {0x33, 0x3},
+            {0x34, 0x4},
+            {0x35, 0x5},
+            {0x36, 0x6},
+            {0x37, 0x7},
+            {0x38, 0x8},
+            {0x39, 0x9},
+            {0x41, 0xA},
+            {0x42, 0xB},
+            {0x43, 0xC},
+            {0x44, 0xD},
+            {0x45, 0xE},
+            {0x46, 0xF}
         };
 
         private List<byte> InputBuffer;
@@ -370,7 +370,7 @@ namespace Hex_Flash_Utility
                 byte starter = AsciiTable[(byte)ToConvert[CurrentChar]];
                 byte follower = AsciiTable[(byte)ToConvert[CurrentChar + 1]];
 
-                converted[CurrentIndex] = (byte) ((byte) (starter << 4) + follower);
+                converted[CurrentIndex] = (byte) ((starter << 4) + follower);
 
                 CurrentChar += 2;
                 CurrentIndex++;

@@ -593,7 +593,7 @@ namespace PassiveControllerData
                 {
                     try
                     {
-                        ParamTable[i + address].Value = (int)receivedPacket.GetData(i);
+                        ParamTable[i + address].Value = receivedPacket.GetData(i);
                     }
                     catch (KeyNotFoundException)
                     {
@@ -937,12 +937,12 @@ namespace PassiveControllerData
         }
         public double getWaveformDataSize()
         {
-            return (double)traceChannelSize;
+            return traceChannelSize;
         }
 
         public double getSpectrumDataSize()
         {
-            return (double)spectrumChannelSize;
+            return spectrumChannelSize;
         }
 
         #region SerialPortInteractions

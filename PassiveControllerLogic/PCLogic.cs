@@ -141,7 +141,7 @@ namespace PassiveControllerLogic
             double time = 0;
             for (int i = 0; i < temp.Count; i++)
             {
-                PHALineVoltage.Add((double)temp[i] / vScale);
+                PHALineVoltage.Add(temp[i] / vScale);
                 time += itimeInc / (60 * PointsPerCycle) * 1000;
                 Time.Add(time);
             }
@@ -151,139 +151,139 @@ namespace PassiveControllerLogic
             temp = data.fetchVLineBCWaveform();
             for (int i = 0; i < temp.Count; i++)
             {
-                PHBLineVoltage.Add((double)temp[i] / vScale);
+                PHBLineVoltage.Add(temp[i] / vScale);
             }
 
             temp = data.fetchVLineCAWaveform();
             for (int i = 0; i < temp.Count; i++)
             {
-                PHCLineVoltage.Add((double)temp[i] / vScale);
+                PHCLineVoltage.Add(temp[i] / vScale);
             }
 
             temp = data.fetchILineAWaveform();
             for (int i = 0; i < temp.Count; i++)
             {
-                PHALineCurrent.Add((double)temp[i] / iScale);
+                PHALineCurrent.Add(temp[i] / iScale);
             }
 
             temp = data.fetchILineBWaveform();
             for (int i = 0; i < temp.Count; i++)
             {
-                PHBLineCurrent.Add((double)temp[i] / iScale);
+                PHBLineCurrent.Add(temp[i] / iScale);
             }
 
             temp = data.fetchILineCWaveform();
             for (int i = 0; i < temp.Count; i++)
             {
-                PHCLineCurrent.Add((double)temp[i] / iScale);
+                PHCLineCurrent.Add(temp[i] / iScale);
             }
 
             temp = data.fetchVLoadABWaveform();
             for (int i = 0; i < temp.Count; i++)
             {
-                PHALoadVoltage.Add((double)temp[i] / iScale);
+                PHALoadVoltage.Add(temp[i] / iScale);
             }
 
             temp = data.fetchVLoadBCWaveform();
             for (int i = 0; i < temp.Count; i++)
             {
-                PHBLoadVoltage.Add((double)temp[i] / iScale);
+                PHBLoadVoltage.Add(temp[i] / iScale);
             }
 
             temp = data.fetchVLoadCAWaveform();
             for (int i = 0; i < temp.Count; i++)
             {
-                PHCLoadVoltage.Add((double)temp[i] / iScale);
+                PHCLoadVoltage.Add(temp[i] / iScale);
             }
 
             temp = data.fetchILoadAWaveform();
             for (int i = 0; i < temp.Count; i++)
             {
-                PHALoadCurrent.Add((double)temp[i] / iScale);
+                PHALoadCurrent.Add(temp[i] / iScale);
             }
 
             temp = data.fetchILoadBWaveform();
             for (int i = 0; i < temp.Count; i++)
             {
-                PHBLoadCurrent.Add((double)temp[i] / iScale);
+                PHBLoadCurrent.Add(temp[i] / iScale);
             }
 
             temp = data.fetchILoadCWaveform();
             for (int i = 0; i < temp.Count; i++)
             {
-                PHCLoadCurrent.Add((double)temp[i] / iScale);
+                PHCLoadCurrent.Add(temp[i] / iScale);
             }
 
             temp = data.fetchVLineABSpectrum();
             for (int i = 0; i < temp.Count; i++)
             {
-                VLineAFFT.Add((double)temp[i] / sScale);
+                VLineAFFT.Add(temp[i] / sScale);
             }
 
             temp = data.fetchVLineBCSpectrum();
             for (int i = 0; i < temp.Count; i++)
             {
-                VLineBFFT.Add((double)temp[i] / sScale);
+                VLineBFFT.Add(temp[i] / sScale);
             }
 
             temp = data.fetchVLineCASpectrum();
             for (int i = 0; i < temp.Count; i++)
             {
-                VLineCFFT.Add((double)temp[i] / sScale);
+                VLineCFFT.Add(temp[i] / sScale);
             }
 
             temp = data.fetchILineASpectrum();
             for (int i = 0; i < temp.Count; i++)
             {
-                ILineAFFT.Add((double)temp[i] / sScale);
+                ILineAFFT.Add(temp[i] / sScale);
             }
 
             temp = data.fetchILineBSpectrum();
             for (int i = 0; i < temp.Count; i++)
             {
-                ILineBFFT.Add((double)temp[i] / sScale);
+                ILineBFFT.Add(temp[i] / sScale);
             }
 
             temp = data.fetchILineCSpectrum();
             for (int i = 0; i < temp.Count; i++)
             {
-                ILineCFFT.Add((double)temp[i] / sScale);
+                ILineCFFT.Add(temp[i] / sScale);
             }
 
             temp = data.fetchVLoadABSpectrum();
             for (int i = 0; i < temp.Count; i++)
             {
-                VLoadAFFT.Add((double)temp[i] / sScale);
+                VLoadAFFT.Add(temp[i] / sScale);
             }
 
             temp = data.fetchVLoadBCSpectrum();
             for (int i = 0; i < temp.Count; i++)
             {
-                VLoadBFFT.Add((double)temp[i] / sScale);
+                VLoadBFFT.Add(temp[i] / sScale);
             }
 
             temp = data.fetchVLoadCASpectrum();
             for (int i = 0; i < temp.Count; i++)
             {
-                VLoadCFFT.Add((double)temp[i] / sScale);
+                VLoadCFFT.Add(temp[i] / sScale);
             }
 
             temp = data.fetchILoadASpectrum();
             for (int i = 0; i < temp.Count; i++)
             {
-                ILoadAFFT.Add((double)temp[i] / sScale);
+                ILoadAFFT.Add(temp[i] / sScale);
             }
 
             temp = data.fetchILoadBSpectrum();
             for (int i = 0; i < temp.Count; i++)
             {
-                ILoadBFFT.Add((double)temp[i] / sScale);
+                ILoadBFFT.Add(temp[i] / sScale);
             }
 
             temp = data.fetchILoadCSpectrum();
             for (int i = 0; i < temp.Count; i++)
             {
-                ILoadCFFT.Add((double)temp[i] / sScale);
+                ILoadCFFT.Add(temp[i] / sScale);
             }
 
             if (doLocalFFT)
