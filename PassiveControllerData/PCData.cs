@@ -83,8 +83,8 @@ namespace PassiveControllerData
 
         private enum RefreshState { PARAMTER, WAVEFORM, SETPOINTS, PARAMS }
 
-        public readonly int RevisionAddress = 12;
-        public readonly int ModelAddress = 13;
+        public readonly int RevisionAddress = (int)UiParameterMap.DSP_SW_VER;
+        public readonly int ModelAddress = (int)UiParameterMap.DSP_MODEL_NUM;
 
         public int modbusSlaveID { get {lock (mbMutex) { return Properties.Settings.Default.SlaveAddress; } }
                                    set {lock(mbMutex){ Properties.Settings.Default.SlaveAddress = value; Properties.Settings.Default.Save(); } } }
@@ -667,7 +667,7 @@ namespace PassiveControllerData
             int oldSlave = modbusSlaveID;
             int oldBaud = this.baud;
             Parity oldParity = this.parity;
-            ParamTable[603].Value = 0; // the device's confirmation of this update is still to come
+            ParamTable[(int)UiParameterMap.MB_SAVE_SET_FLAG].Value = 0; // the device's confirmation of this update is still to come
 
             DateTime timerStart = DateTime.Now;
             while (true)
@@ -675,19 +675,19 @@ namespace PassiveControllerData
                 switch (uState)
                 {
                     case (ModbusUpdateState.writeaddress):
-                        if (WriteModbusSingle(600, slaveAddress)) //_serialNumberConfigRegister on DPC, for now we're not going to allow serial number changing yet there's no use doing the REST of DPC modbus stuff yet might as well lock the box down to only send from the DPC2k itself.
+                        if (WriteModbusSingle((int)UiParameterMap.MB_SLAVE_ADDRESS, slaveAddress)) //_serialNumberConfigRegister on DPC, for now we're not going to allow serial number changing yet there's no use doing the REST of DPC modbus stuff yet might as well lock the box down to only send from the DPC2k itself.
                             uState = ModbusUpdateState.writebaud;
                         break;
                     case (ModbusUpdateState.writebaud):
-                        if (WriteModbusSingle(601, baud / 10))
+                        if (WriteModbusSingle((int)UiParameterMap.MB_BAUD_RATE, baud / (int)DataCategory.BAUD))
                             uState = ModbusUpdateState.writeparity;
                         break;
                     case (ModbusUpdateState.writeparity):
-                        if (WriteModbusSingle(602, (int)parity))
+                        if (WriteModbusSingle((int)UiParameterMap.MB_PARITY, (int)parity))
                             uState = ModbusUpdateState.setupdate;
                         break;
                     case (ModbusUpdateState.setupdate):
-                        if (WriteModbusSingle(603, 1))
+                        if (WriteModbusSingle((int)UiParameterMap.MB_SAVE_SET_FLAG, 1))
                             uState = ModbusUpdateState.restartcoms;
                         break;
                     case (ModbusUpdateState.restartcoms):
@@ -695,27 +695,27 @@ namespace PassiveControllerData
                         this.baud = baud;
                         modbusSlaveID = slaveAddress;
                         RestartComs();
-                        ReadModbusSingle(603);
-                        if (ParamTable[603].Value == 2)
+                        ReadModbusSingle((int)UiParameterMap.MB_SAVE_SET_FLAG);
+                        if (ParamTable[(int)UiParameterMap.MB_SAVE_SET_FLAG].Value == 2)
                             uState = ModbusUpdateState.handshakesend;
                         break;
                     case (ModbusUpdateState.handshakesend):
-                        if (ParamTable[603].Value != 0)
+                        if (ParamTable[(int)UiParameterMap.MB_SAVE_SET_FLAG].Value != 0)
                         {
-                            if(WriteModbusSingle(603, 0))
+                            if(WriteModbusSingle((int)UiParameterMap.MB_SAVE_SET_FLAG, 0))
                                 uState = ModbusUpdateState.handshakereceive;
                         }
                         ReleaseBackgroundProcess();
                         return uState == ModbusUpdateState.handshakereceive; // success once the handshake is sent
                     case (ModbusUpdateState.handshakereceive):
-                        if (ParamTable[603].Value != 0)
+                        if (ParamTable[(int)UiParameterMap.MB_SAVE_SET_FLAG].Value != 0)
                         {
                             ReleaseBackgroundProcess();
                             return true;
                         }
                         else
                         {
-                            if(ReadModbusSingle(603))
+                            if(ReadModbusSingle((int)UiParameterMap.MB_SAVE_SET_FLAG))
                                 uState = ModbusUpdateState.handshakesend;
                         }
                             

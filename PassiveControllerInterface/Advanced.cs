@@ -417,7 +417,7 @@ namespace PassiveControllerInterface
             {
                 if (backgroundLoopGate.Enter())
                 {
-                    if (!data.IsCommActive() || data.ParamTable[258].Value < 2)
+                    if (!data.IsCommActive() || data.ParamTable[(int)UiParameterMap.PARAM_ACCESS_LEVEL_RO].Value < MIN_SECURITY_LEVEL)
                     {
                         this.Close();
                         backgroundLoopGate.Exit();

@@ -389,8 +389,8 @@ namespace PassiveControllerLogic
         {
             List<int> result = new List<int>();
             int triggerCount = 1;
-            UInt16 faultSingle = (UInt16)data.ParamTable[202].Value;
-            UInt16 faultMulti = (UInt16)data.ParamTable[203].Value;
+            UInt16 faultSingle = (UInt16)data.ParamTable[(int)UiParameterMap.SYS_FAULT_UPPER].Value;
+            UInt16 faultMulti = (UInt16)data.ParamTable[(int)UiParameterMap.SYS_FAULT_LOWER].Value;
             if (faultSingle < UInt16.MinValue || faultSingle > UInt16.MaxValue) return result.ToArray();
             if (faultMulti < UInt16.MinValue || faultMulti > UInt16.MaxValue) return result.ToArray();
             while (faultMulti > 0)
@@ -429,25 +429,25 @@ namespace PassiveControllerLogic
                 return false;
             }
             LastStep = DateTime.Now;
-            while (data.ParamTable[500].Value != 1)
+            while (data.ParamTable[(int)UiParameterMap.PARAM_USER_CMD_REQ].Value != (int)ParamStateCommands.STOP)
             {
-                data.ParamTable.EnqueueWriteParam(500, 1);
+                data.ParamTable.EnqueueWriteParam((int)UiParameterMap.PARAM_USER_CMD_REQ, (int)ParamStateCommands.STOP);
                 Thread.Sleep(50);
                 if (connectionTimeout())
                     return false;
             }
             LastStep = DateTime.Now;
-            while (data.ParamTable[500].Value != 9)
+            while (data.ParamTable[(int)UiParameterMap.PARAM_USER_CMD_REQ].Value != (int)ParamStateCommands.SAVE_CURRENT_VALUES)
             {
-                data.ParamTable.EnqueueWriteParam(500, 9);
+                data.ParamTable.EnqueueWriteParam((int)UiParameterMap.PARAM_USER_CMD_REQ, (int)ParamStateCommands.SAVE_CURRENT_VALUES);
                 Thread.Sleep(50);
                 if (connectionTimeout())
                     return false;
             }
             LastStep = DateTime.Now;
-            while (data.ParamTable[500].Value != 1)
+            while (data.ParamTable[(int)UiParameterMap.PARAM_USER_CMD_REQ].Value != (int)ParamStateCommands.STOP)
             {
-                data.ParamTable.EnqueueWriteParam(500, 1);
+                data.ParamTable.EnqueueWriteParam((int)UiParameterMap.PARAM_USER_CMD_REQ, (int)ParamStateCommands.STOP);
                 Thread.Sleep(50);
                 if (connectionTimeout())
                     return false;
@@ -465,47 +465,47 @@ namespace PassiveControllerLogic
             }
             if (level == 0)
             {
-                data.ParamTable.EnqueueWriteParam(500, 21);
+                data.ParamTable.EnqueueWriteParam((int)UiParameterMap.PARAM_USER_CMD_REQ, (int)ParamStateCommands.SET_USER_ACCESS);
                 LastStep = DateTime.Now;
-                while (data.ParamTable[500].Value != 21)
+                while (data.ParamTable[(int)UiParameterMap.PARAM_USER_CMD_REQ].Value != (int)ParamStateCommands.SET_USER_ACCESS)
                     if (connectionTimeout())
                         return false;
             }
             else if (level == 1)
             {
-                data.ParamTable.EnqueueWriteParam(536, 7878);
+                data.ParamTable.EnqueueWriteParam((int)UiParameterMap.PARAM_KEY, 7878);
                 LastStep = DateTime.Now;
-                while (data.ParamTable[536].Value != 7878)
+                while (data.ParamTable[(int)UiParameterMap.PARAM_KEY].Value != 7878)
                     if (connectionTimeout())
                         return false;
-                data.ParamTable.EnqueueWriteParam(500, 25);
+                data.ParamTable.EnqueueWriteParam((int)UiParameterMap.PARAM_USER_CMD_REQ, (int)ParamStateCommands.SET_TECH_ACCESS);
                 LastStep = DateTime.Now;
-                while (data.ParamTable[500].Value != 25)
+                while (data.ParamTable[(int)UiParameterMap.PARAM_USER_CMD_REQ].Value != (int)ParamStateCommands.SET_TECH_ACCESS)
                     if (connectionTimeout())
                         return false;
             }
             else if (level == 2)
             {
-                data.ParamTable.EnqueueWriteParam(536, 8686);
+                data.ParamTable.EnqueueWriteParam((int)UiParameterMap.PARAM_KEY, 8686);
                 LastStep = DateTime.Now;
-                while (data.ParamTable[536].Value != 8686)
+                while (data.ParamTable[(int)UiParameterMap.PARAM_KEY].Value != 8686)
                     if (connectionTimeout())
                         return false;
-                data.ParamTable.EnqueueWriteParam(500, 30);
+                data.ParamTable.EnqueueWriteParam((int)UiParameterMap.PARAM_USER_CMD_REQ, (int)ParamStateCommands.SET_FACTORY_ACCESS);
                 LastStep = DateTime.Now;
-                while (data.ParamTable[500].Value != 30)
+                while (data.ParamTable[(int)UiParameterMap.PARAM_USER_CMD_REQ].Value != (int)ParamStateCommands.SET_FACTORY_ACCESS)
                     if (connectionTimeout())
                         return false;
             }
             else return false;
-            data.ParamTable.EnqueueWriteParam(500, 1);
+            data.ParamTable.EnqueueWriteParam((int)UiParameterMap.PARAM_USER_CMD_REQ, (int)ParamStateCommands.STOP);
             LastStep = DateTime.Now;
-            while (data.ParamTable[500].Value != 1)
+            while (data.ParamTable[(int)UiParameterMap.PARAM_USER_CMD_REQ].Value != (int)ParamStateCommands.STOP)
                 if (connectionTimeout())
                     return false;
-            data.ParamTable.EnqueueReadParam(258, true);
+            data.ParamTable.EnqueueReadParam((int)UiParameterMap.PARAM_ACCESS_LEVEL_RO, true);
             LastStep = DateTime.Now;
-            while (data.ParamTable[258].Value != level)
+            while (data.ParamTable[(int)UiParameterMap.PARAM_ACCESS_LEVEL_RO].Value != level)
                 if (connectionTimeout())
                     return false;
             return true;
