@@ -351,10 +351,10 @@ namespace PassiveControllerData
             }
             else
             {
-                SpectrumChannels channelToGet2;
-                if (spectrumRefereshList.TryDequeue(out channelToGet2))
+                SpectrumChannels spectrumChannelToGet;
+                if (spectrumRefereshList.TryDequeue(out spectrumChannelToGet))
                 {
-                    activePacket.SetPacketCommand(modbusSlaveID, FunctionCodes.READ_ANALOG_INPUT, 2304 + ((int)channelToGet2 * spectrumChannelSize), spectrumChannelSize); // spectrum data starts at register 2304
+                    activePacket.SetPacketCommand(modbusSlaveID, FunctionCodes.READ_ANALOG_INPUT, 2304 + ((int)spectrumChannelToGet * spectrumChannelSize), spectrumChannelSize); // spectrum data starts at register 2304
                     List<byte> rawPacket = activePacket.GetPacketCommandBytes();
                     sendCommand(rawPacket.ToArray()); //we won't ever get concurrency problem between this thread and the datarefreshbackground thread, because nothing else hits the port.
                 }
@@ -1099,8 +1099,7 @@ namespace PassiveControllerData
                         activePacket.DecodeRawDataIntoPacket(rawPacket);
                         if (activePacket.HasException())
                         {
-                            string add = (activePacket.GetDataAddress()).ToString();
-                            Console.WriteLine("Exception response recieved: " + activePacket.exceptionResponse + " " + activePacket.GetFunctionCode() + " " + (add));
+                            Console.WriteLine("Exception response recieved: " + activePacket.exceptionResponse + " " + activePacket.GetFunctionCode() + " " + activePacket.GetDataAddress());
                         }
                         else if (activePacket.HasValidData())
                         {

@@ -45,10 +45,9 @@ namespace PassiveControllerEntites
                     if (Regex.IsMatch(line, "^\"\\d+\""))
                     {
                         var split_line = Regex.Split(line.Replace("\"", ""), ",");
-                        int addVal = 0;
-                        if (int.TryParse(split_line[0], out addVal))
+                        int Addr = 0;
+                        if (int.TryParse(split_line[0], out Addr))
                         {
-                            int Addr = Convert.ToInt32(split_line[0]);
                             names.Add(split_line[1]);
                             addresses.Add(Addr);
                             ParamVals.GetOrAdd(Addr, 0);

@@ -88,9 +88,8 @@ namespace PassiveControllerLogic
             int NumPnts = bins;
             double[] cosSum = new double[bins];
             double[] sinSum = new double[bins];
-            double[] tempMag = new double[NumPnts];
             double factor = (2 * Math.PI) / bins;
-            double oneDivSum;
+            double fundamental;
 
             for (int i = 1; i <= 50; i++)
             {
@@ -102,11 +101,11 @@ namespace PassiveControllerLogic
                 }
                 spectrumResult.Add(Math.Sqrt(cosSum[i] * cosSum[i] + sinSum[i] * sinSum[i]) / NumPnts);
             }
-            oneDivSum = spectrumResult[0];
-            if (oneDivSum < 0.000001)
+            fundamental = spectrumResult[0];
+            if (fundamental < 0.000001)
                 return false;
             for (int i = 0; i < spectrumResult.Count(); i++)
-                spectrumResult[i] = spectrumResult[i] / oneDivSum * 100;
+                spectrumResult[i] = spectrumResult[i] / fundamental * 100;
 
             return true;
         }
